@@ -1,0 +1,213 @@
+using UnityEngine;
+
+public class SD_Script_JamiMovement : MonoBehaviour
+{
+	public float m_force = 1.0f;
+	public float m_rotationDeltaInDegrees = 2.0f;
+	public GameObject gameManager;
+
+	private float m_rotationDirection = 1.0f;
+	private float m_angle;
+	private bool m_rotationInProgress;
+	private float m_finalAngle;
+	private float m_startAngle;
+	private float m_defaultGravityScale;
+
+	private float m_currentLerpFactor;
+	
+	private Rigidbody2D rb;
+
+	private bool m_rotationOnProgress;
+	private Vector2 m_orientationVector;
+	private Vector2 m_velocity;
+	private Vector2 savedVelocity;
+	private float savedAngularVelocity; 
+	
+	void Start()
+	{
+		rb = GetComponent<Rigidbody2D>();
+		m_defaultGravityScale = rb.gravityScale;
+	}
+
+	void Update()
+	{
+		// Adding 90 to z gives the sprite's facing as its local up axis.
+		m_orientationVector.x = CosDegrees(gameObject.transform.eulerAngles.z + 90.0f);
+        m_orientationVector.y = SinDegrees(gameObject.transform.eulerAngles.z + 90.0f);
+
+		if(SD_Script_GameManager.Instance.GameIsPaused == true)
+		{
+			OnPauseGame();
+			return;
+		}
+
+		// Runs every frame when not paused, so it reapplies savedVelocity as a force each frame,
+		// not only on resume.
+		OnResumeGame();
+
+		Vector2 touchPosition = gameManager.GetComponent<SD_Script_InputHandler>().m_touchPosition;
+		Vector2 jamiPosition = (Vector2)transform.position;
+
+		Vector2 touchNormalizedJamiVector = (touchPosition - jamiPosition).normalized;
+
+        // HACK: This helps eliminates some problem with the events this is listening for
+        if (touchPosition.x != 0.0f && touchPosition.y != 0.0f)
+        {
+            float jamiAngle = gameObject.transform.eulerAngles.z + 90.0f;
+            float pi = Mathf.PI;
+
+            // Get the angle in degrees of the axis defined from " Jami -> Pointed Position " 
+            m_finalAngle = Mathf.Atan2(touchNormalizedJamiVector.y, touchNormalizedJamiVector.x) / (pi / 180.0f);
+            m_angle = gameObject.transform.eulerAngles.z;
+
+            // 5 degree angle correction
+            if (DotProduct(touchNormalizedJamiVector, m_orientationVector.normalized) < CosDegrees(5.0f))
+            {
+                // Takes 90 off to go from the world angle back to the sprite's z rotation, because
+                // the sprite faces its local up.
+                m_finalAngle -= 90.0f;
+                m_finalAngle = doAngleCorrection(m_finalAngle);
+                m_angle = doAngleCorrection(m_angle);
+                float angularDisplacement = GetAngularDisplacement(m_angle, m_finalAngle);
+                float direction = getTurnDirection(m_angle, m_finalAngle);
+                float displacement;
+
+                displacement = 0;
+                displacement += direction * m_rotationDeltaInDegrees;
+
+                // this helps with oscillations over small angle differences
+                if (direction > 0 && displacement > angularDisplacement)
+                {
+                    displacement = angularDisplacement;
+                }
+                if (direction < 0 && displacement < angularDisplacement)
+                {
+                    displacement = angularDisplacement;
+                }
+				
+                m_angle += displacement;
+                transform.eulerAngles = new Vector3(0, 0, m_angle);
+                
+            }
+            else
+            {
+                rb.AddForce(touchNormalizedJamiVector * m_force);
+            }
+        }
+		
+	}
+
+	Vector2 getPositionVector()
+	{
+		return new Vector2(transform.position.x, transform.position.y);
+	}
+
+	// HACK: Make this simple & crisp! It is super bug prone!
+	float getTurnDirection(float start, float end)
+	{
+		// counter-clockwise rotation
+		if (end - start > 180)
+		{
+			return -1.0f;
+		}
+		// clockwise rotation
+		else if (end - start <= 180 &&
+			end - start > 0)
+		{
+			return 1.0f;
+		}
+		// clockwise rotation
+		else if (end - start < 0 &&
+			end - start >= -180)
+		{
+			return -1.0f;
+		}
+		// counter-clockwise rotation
+		else
+		{
+			return 1.0f;
+		}
+	}
+
+	// HACK: Second Misleading name business
+	float GetAngularDisplacement(float start, float end)
+	{
+		// range [-180, 180]
+		float angularDisplacement;
+		
+		angularDisplacement = end - start;
+		
+		while(angularDisplacement > 180)
+			angularDisplacement -= 360;
+
+		while(angularDisplacement < -180)
+			angularDisplacement += 360;
+
+		return angularDisplacement;
+	}
+
+    void OnPauseGame()
+    {
+        savedVelocity = rb.velocity;
+        savedAngularVelocity = rb.angularVelocity;
+
+        rb.velocity = new Vector2(0.0f, 0.0f);
+        // Kinematic stops physics from moving the body while paused; the velocity is stored so it
+        // can be pushed back on resume.
+        rb.isKinematic = true;
+    }
+
+    void OnResumeGame()
+    {
+        rb.isKinematic = false;
+        // Puts the saved velocity back as a force, not as a direct velocity, so the speed after
+        // resume depends on mass and timestep.
+        rb.AddForce(savedVelocity);
+        rb.AddTorque(savedAngularVelocity);
+    }
+
+    float degreesToRadians(float degrees)
+    {
+        return degrees * 3.14f / (180.0f);
+    }
+
+    private float DotProduct(Vector2 v1, Vector2 v2)
+    {
+        return (v1.x * v2.x + v1.y * v2.y);
+    }
+
+    float CosDegrees(float degrees)
+    {
+        return Mathf.Cos(degreesToRadians(degrees));
+    }
+
+    float SinDegrees(float degrees)
+    {
+        return Mathf.Sin(degreesToRadians(degrees));
+    }
+
+    float CosRadiant(float degrees)
+    {
+        return Mathf.Cos(degrees);
+    }
+
+    float SinRadiant(float degrees)
+    {
+        return Mathf.Sin(degrees);
+    }
+
+    float doAngleCorrection(float angle)
+    {
+        while(angle > 180.0f)
+        {
+            angle -= 360.0f;
+        }
+
+        while(angle < -180.0f)
+        {
+            angle += 360.0f;
+        }
+
+        return angle;
+    }
+}
