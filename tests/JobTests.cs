@@ -30,9 +30,8 @@ public abstract class LevelTest
 /// <summary>One test a job of ../shared/JOBS.md, played on the example's level.</summary>
 public class JobTests : LevelTest
 {
-
     [Fact]
-    public void J1_PinchingOutPausesAndPinchingBackInResumes()
+    public void J1_ZoomingOutPastThePauseSizePausesAndZoomingBackInResumes()
     {
         level.Run(1);
         level.Pinch(-100);

@@ -27,10 +27,10 @@ public class RuleTests : LevelTest
         camera.orthographic = false;
         level.Pinch(-100);
         level.Run(1);
-        Assert.Equal((70f, true), (camera.fieldOfView, SD_Script_GameManager.Instance.GameIsPaused));
+        Assert.Equal((70f, true), (camera.fieldOfView, Paused));
         level.Pinch(300);
         level.Run(1);
-        Assert.Equal((40f, false), (camera.fieldOfView, SD_Script_GameManager.Instance.GameIsPaused));
+        Assert.Equal((40f, false), (camera.fieldOfView, Paused));
     }
 
     [Fact]
