@@ -41,8 +41,7 @@ public class SD_Script_JamiMovement : MonoBehaviour
 			return;
 		}
 
-		// Runs every frame when not paused, so it reapplies savedVelocity as a force each frame,
-		// not only on resume.
+		// Runs every frame when not paused; only the first frame after a pause restores the motion.
 		OnResumeGame();
 
 		Vector2 touchPosition = gameManager.GetComponent<SD_Script_InputHandler>().m_touchPosition;
@@ -148,6 +147,9 @@ public class SD_Script_JamiMovement : MonoBehaviour
 
     void OnPauseGame()
     {
+        // Already paused: the velocity is zeroed now, so keep the one saved on the first paused frame.
+        if (rb.isKinematic)
+            return;
         savedVelocity = rb.velocity;
         savedAngularVelocity = rb.angularVelocity;
 
@@ -159,11 +161,12 @@ public class SD_Script_JamiMovement : MonoBehaviour
 
     void OnResumeGame()
     {
+        if (!rb.isKinematic)
+            return;
         rb.isKinematic = false;
-        // Puts the saved velocity back as a force, not as a direct velocity, so the speed after
-        // resume depends on mass and timestep.
-        rb.AddForce(savedVelocity);
-        rb.AddTorque(savedAngularVelocity);
+        // Puts the saved velocity back as it was, once.
+        rb.velocity = savedVelocity;
+        rb.angularVelocity = savedAngularVelocity;
     }
 
     float degreesToRadians(float degrees)

@@ -226,7 +226,7 @@ public class SD_Script_Shark : MonoBehaviour
             float turnDirection;
             if (m_moveDirection == -1.0f)
             {
-                turnDirection = getTurnDirection(180 + m_angle, angle);
+                turnDirection = getTurnDirection(180 - m_angle, angle);
             }
             else
             {
