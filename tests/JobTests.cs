@@ -255,13 +255,15 @@ public class JobTests : LevelTest
     [Fact]
     public void J14_EachBabyBobsAtItsOwnSpeed()
     {
-        level.Run(1);
         SD_Script_CollectibleMovement[] babies = new[] { level.yellowBaby, level.greenBaby, level.blueBaby }
             .Select(b => b.GetComponent<SD_Script_CollectibleMovement>()).ToArray();
-        foreach (SD_Script_CollectibleMovement baby in babies)
-            Assert.Equal(2 + baby.speed * Level.FrameTime, baby.transform.position.y, 5);
-        Assert.Equal(3, babies.Select(b => b.speed).Distinct().Count());
+        // Read before the frame: a phase shorter than one frame turns the speed round in it.
+        float[] speeds = babies.Select(b => b.speed).ToArray();
+        Assert.Equal(3, speeds.Distinct().Count());
         Assert.Equal(3, babies.Select(b => b.time).Distinct().Count());
+        level.Run(1);
+        for (int i = 0; i < babies.Length; i++)
+            Assert.Equal(2 + speeds[i] * Level.FrameTime, babies[i].transform.position.y, 5);
     }
 
     [Fact]
