@@ -93,7 +93,7 @@ public class SD_Script_FollowTheJellyFish : MonoBehaviour
 
             if(removeBabyFromFollowList)
             {
-                JellyFish.GetComponent<SD_Script_KeepRecordOfBabies>().chechAndRemoveThisBabyAsFollowingRightNow(gameObject);
+                JellyFish.GetComponent<SD_Script_KeepRecordOfBabies>().checkAndRemoveThisBabyAsFollowingRightNow(gameObject);
             }
         }		
 	}

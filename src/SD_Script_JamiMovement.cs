@@ -189,14 +189,14 @@ public class SD_Script_JamiMovement : MonoBehaviour
         return Mathf.Sin(degreesToRadians(degrees));
     }
 
-    float CosRadiant(float degrees)
+    float CosRadians(float radians)
     {
-        return Mathf.Cos(degrees);
+        return Mathf.Cos(radians);
     }
 
-    float SinRadiant(float degrees)
+    float SinRadians(float radians)
     {
-        return Mathf.Sin(degrees);
+        return Mathf.Sin(radians);
     }
 
     float doAngleCorrection(float angle)

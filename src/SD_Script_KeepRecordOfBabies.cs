@@ -27,7 +27,7 @@ public class SD_Script_KeepRecordOfBabies : MonoBehaviour
     public float healthAtMostRecentCheckPoint;
 
     public float respawnTimeDelay = 1f;
-    private float delayTimeElasped = 0f;
+    private float delayTimeElapsed = 0f;
 
 	// Use this for initialization
 	void Start ()
@@ -73,13 +73,13 @@ public class SD_Script_KeepRecordOfBabies : MonoBehaviour
         // leaves the player where it died.
         if (this.GetComponent<SD_Script_CollisionManager>().health <= 0f)
         {
-            delayTimeElasped += Time.deltaTime;
+            delayTimeElapsed += Time.deltaTime;
 
-            if (delayTimeElasped < respawnTimeDelay)
+            if (delayTimeElapsed < respawnTimeDelay)
                 return;
 
             // Reset before moving so a later death waits the full delay again.
-            delayTimeElasped = 0f;
+            delayTimeElapsed = 0f;
 
             jami.transform.position = mostRecentRespawnCheckPoint;
             jami.GetComponent<SD_Script_CollisionManager>().health = healthAtMostRecentCheckPoint;
@@ -115,9 +115,9 @@ public class SD_Script_KeepRecordOfBabies : MonoBehaviour
         Vector3 forward = babyPosition - jamiPosition;
         forward.Normalize();
 
-        Vector3 targetPostion = jamiPosition + forward * keepDistance;
+        Vector3 targetPosition = jamiPosition + forward * keepDistance;
 
-        return targetPostion;
+        return targetPosition;
     }
 
     public void checkAndAddThisBabyAsFollowingRightNow(GameObject baby)
@@ -126,7 +126,7 @@ public class SD_Script_KeepRecordOfBabies : MonoBehaviour
             babiesFollowingRightNow.Add(baby);
     }
 
-    public void chechAndRemoveThisBabyAsFollowingRightNow(GameObject baby)
+    public void checkAndRemoveThisBabyAsFollowingRightNow(GameObject baby)
     {
         if (babiesFollowingRightNow.Contains(baby))
             babiesFollowingRightNow.Remove(baby);

@@ -407,17 +407,14 @@ public class SD_Script_Shark : MonoBehaviour
         return Mathf.Sin(degreesToRadians(degrees));
     }
 
-    /// <summary>
-    /// Takes radians despite the parameter name.
-    /// </summary>
-    float CosRadiant(float degrees)
+    float CosRadians(float radians)
     {
-        return Mathf.Cos(degrees);
+        return Mathf.Cos(radians);
     }
 
-    float SinRadiant(float degrees)
+    float SinRadians(float radians)
     {
-        return Mathf.Sin(degrees);
+        return Mathf.Sin(radians);
     }
 
     /// <summary>
