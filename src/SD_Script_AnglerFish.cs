@@ -8,15 +8,15 @@ public class SD_Script_AnglerFish : MonoBehaviour
 {
     public GameObject Jami;
 
-    public float m_attackDistance = 10.0f; // how far away can JellyFish attack
+    public float m_attackDistance = 10.0f; // how near the player must come, and how far the fish lunges
     public float m_attackVelocity = 3.0f;
     public float angleRange = 30.0f; // angle of range which should be used
 
-    float m_angle; // angle of the Shark
+    float m_angle; // angle of the fish
     private AnglerFishState state;
 
-    private float m_attackDistanceCovered; // how far away the shark has traveled during an Attack
-    private float m_goBackDistance; // how far should the shark go back after the attack
+    private float m_attackDistanceCovered; // how far the fish has travelled during an attack or the go-back
+    private float m_goBackDistance; // how far the fish should go back after the attack
     private float startX;
     private float startY;
 
@@ -51,8 +51,7 @@ public class SD_Script_AnglerFish : MonoBehaviour
         {
             case AnglerFishState.ATTACK:
                 Vector2 displacement = m_attackVelocity * getNormalUnitVector() * Time.deltaTime;
-                Vector3 displacement3 = new Vector3(displacement.x, displacement.y, 0.0f);
-                transform.position = transform.position + displacement3;
+                transform.position = transform.position + new Vector3(displacement.x, displacement.y, 0.0f);
 
                 m_attackDistanceCovered += displacement.magnitude;
 
@@ -74,11 +73,10 @@ public class SD_Script_AnglerFish : MonoBehaviour
 
                 // Backs off along the reverse of the current facing, so the return ends at the
                 // start point only if the rotation did not change during the attack.
-                Vector2 displacement1 = m_attackVelocity * -1.0f * getNormalUnitVector() * Time.deltaTime;
-                Vector3 displacement3a = new Vector3(displacement1.x, displacement1.y, 0.0f);
-                transform.position = transform.position + displacement3a;
+                Vector2 backDisplacement = m_attackVelocity * -1.0f * getNormalUnitVector() * Time.deltaTime;
+                transform.position = transform.position + new Vector3(backDisplacement.x, backDisplacement.y, 0.0f);
 
-                m_attackDistanceCovered += displacement1.magnitude;
+                m_attackDistanceCovered += backDisplacement.magnitude;
 
                 if (m_attackDistanceCovered > m_goBackDistance)
                 {

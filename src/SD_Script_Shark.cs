@@ -93,10 +93,10 @@ public class SD_Script_Shark : MonoBehaviour
                     if (succeedFindingPlayerForAttack)
                     {
                         // Set current distance
-                        Vector2 playerToMeVector = getDistanceVector();
+                        Vector2 sharkToPlayerVector = getDistanceVector();
 
                         // Check if the distance between the player and the object is less than the range of vision
-                        if (playerToMeVector.magnitude < rangeOfVision)
+                        if (sharkToPlayerVector.magnitude < rangeOfVision)
                         {
                             m_currentState = State.Attack;
                             // Cleared so the attack first turns to face the player before moving.
@@ -471,12 +471,6 @@ public class SD_Script_Shark : MonoBehaviour
 
     Vector2 getDistanceVector()
     {
-        Vector2 playerPos = getPlayerPosition();
-        Vector2 oldPos = new Vector2(this.transform.position.x, this.transform.position.y);
-
-        Vector2 playerToMeVector;
-        playerToMeVector = playerPos - oldPos;
-
-        return playerToMeVector;
+        return getPlayerPosition() - getPosition();
     }
 }

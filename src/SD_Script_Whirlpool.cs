@@ -29,23 +29,23 @@ public class SD_Script_Whirlpool : MonoBehaviour
         if (collision.gameObject.tag == "Player")
         {
             // Points from the player to the whirlpool's centre.
-            Vector2 constantForce = ((Vector2)(this.gameObject.transform.position - collision.gameObject.transform.position));
+            Vector2 towardsCentre = this.gameObject.transform.position - collision.gameObject.transform.position;
             Rigidbody2D rb = collision.gameObject.GetComponent<Rigidbody2D>();
 
-            constantForce = constantForce.normalized;
+            towardsCentre = towardsCentre.normalized;
 
             if (m_throwBackBehaviourEnabled)
             {
 
                 // Pushes the player straight away from the centre, scaled by m_force.
-                rb.AddForce(-constantForce * m_force);
+                rb.AddForce(-towardsCentre * m_force);
             }
             else
             {
                 // Mirrors the push in y, so only the vertical part points away while the
                 // horizontal part pulls towards the centre.
-                constantForce.y = -constantForce.y;
-                rb.AddForce(constantForce * m_force);
+                towardsCentre.y = -towardsCentre.y;
+                rb.AddForce(towardsCentre * m_force);
             }
 
         }
