@@ -112,10 +112,10 @@ public class SD_Script_CollisionManager : MonoBehaviour
 
             // The checkpoint is recorded only when a baby first starts following, not when one
             // that is already following is touched again.
-            if (!collidedWith.gameObject.GetComponent<SD_Script_FollowTheJellyFish>().isFollowing)
+            if (!collidedWith.GetComponent<SD_Script_FollowTheJellyFish>().isFollowing)
             {
                 // set following state for the baby
-                collidedWith.gameObject.GetComponent<SD_Script_FollowTheJellyFish>().isFollowing = true;
+                collidedWith.GetComponent<SD_Script_FollowTheJellyFish>().isFollowing = true;
 
                 // set the current checkpoint to the current location & increment numOfBabies that can be added to the list
                 // after the next checkpoint.
@@ -123,7 +123,7 @@ public class SD_Script_CollisionManager : MonoBehaviour
                 gameObject.GetComponent<SD_Script_KeepRecordOfBabies>().healthAtMostRecentCheckPoint = health;
 
                 // NOTE: Only add the baby when you get the first set of babies
-                gameObject.GetComponent<SD_Script_KeepRecordOfBabies>().checkAndAddThisBabyAsFollowingAtMostRecentCheckPoint(collidedWith.gameObject);
+                gameObject.GetComponent<SD_Script_KeepRecordOfBabies>().checkAndAddThisBabyAsFollowingAtMostRecentCheckPoint(collidedWith);
             }
         }
     }

@@ -107,8 +107,8 @@ public class SD_Script_FollowTheJellyFish : MonoBehaviour
         RaycastHit2D hit;
         Vector2 myPosition, targetPosition, direction;
 
-        myPosition = (Vector2)transform.position;
-        targetPosition = (Vector2)JellyFish.transform.position;
+        myPosition = transform.position;
+        targetPosition = JellyFish.transform.position;
         direction = (targetPosition - myPosition);
         Debug.DrawRay(myPosition, direction, Color.green);
         direction.Normalize();

@@ -60,10 +60,8 @@ public class SD_Script_InputHandler : MonoBehaviour
 		// NOTE: we don't support multitouch when Jami is already on the touch!
 		if(Input.touchCount == 1)
 		{
-			string debugTextString = string.Empty;
-			
 			Vector2 tapPosition = Input.GetTouch(0).position;
-			debugTextString = "Last touch at " + tapPosition.ToString();
+			string debugTextString = "Last touch at " + tapPosition.ToString();
 
 			// The screen is split at half its width as read at Start, so later changes in size are
 			// not picked up.

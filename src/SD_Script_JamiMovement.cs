@@ -45,18 +45,15 @@ public class SD_Script_JamiMovement : MonoBehaviour
 		OnResumeGame();
 
 		Vector2 touchPosition = gameManager.GetComponent<SD_Script_InputHandler>().m_touchPosition;
-		Vector2 jamiPosition = (Vector2)transform.position;
+		Vector2 jamiPosition = transform.position;
 
 		Vector2 touchNormalizedJamiVector = (touchPosition - jamiPosition).normalized;
 
         // HACK: This helps eliminates some problem with the events this is listening for
         if (touchPosition.x != 0.0f && touchPosition.y != 0.0f)
         {
-            float jamiAngle = gameObject.transform.eulerAngles.z + 90.0f;
-            float pi = Mathf.PI;
-
             // Get the angle in degrees of the axis defined from " Jami -> Pointed Position " 
-            m_finalAngle = Mathf.Atan2(touchNormalizedJamiVector.y, touchNormalizedJamiVector.x) / (pi / 180.0f);
+            m_finalAngle = Mathf.Atan2(touchNormalizedJamiVector.y, touchNormalizedJamiVector.x) / (Mathf.PI / 180.0f);
             m_angle = gameObject.transform.eulerAngles.z;
 
             // 5 degree angle correction
@@ -69,10 +66,7 @@ public class SD_Script_JamiMovement : MonoBehaviour
                 m_angle = doAngleCorrection(m_angle);
                 float angularDisplacement = GetAngularDisplacement(m_angle, m_finalAngle);
                 float direction = getTurnDirection(m_angle, m_finalAngle);
-                float displacement;
-
-                displacement = 0;
-                displacement += direction * m_rotationDeltaInDegrees;
+                float displacement = direction * m_rotationDeltaInDegrees;
 
                 // this helps with oscillations over small angle differences
                 if (direction > 0 && displacement > angularDisplacement)
@@ -132,9 +126,7 @@ public class SD_Script_JamiMovement : MonoBehaviour
 	float GetAngularDisplacement(float start, float end)
 	{
 		// range [-180, 180]
-		float angularDisplacement;
-		
-		angularDisplacement = end - start;
+		float angularDisplacement = end - start;
 		
 		while(angularDisplacement > 180)
 			angularDisplacement -= 360;

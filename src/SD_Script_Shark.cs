@@ -200,9 +200,8 @@ public class SD_Script_Shark : MonoBehaviour
             Vector2 forward = getPlayerPosition() - getPosition();
             forward = forward.normalized;
 
-            var PI_f = Mathf.PI;
             // Converts radians to degrees.
-            float angle = Mathf.Atan2(forward.y, forward.x) / (PI_f / 180.0f);
+            float angle = Mathf.Atan2(forward.y, forward.x) / (Mathf.PI / 180.0f);
 
             m_angle = this.gameObject.transform.eulerAngles.z;
 
@@ -243,9 +242,7 @@ public class SD_Script_Shark : MonoBehaviour
                 angleBetween *= -1f;
             }
 
-            float currentRotation = 0.0f;
-
-            currentRotation += turnDirection * m_rotationDeltaInDegrees;
+            float currentRotation = turnDirection * m_rotationDeltaInDegrees;
 
             // Clamp the step so it never passes the target; reaching it ends the turn.
             if (turnDirection > 0.0f)
@@ -303,8 +300,7 @@ public class SD_Script_Shark : MonoBehaviour
             Vector2 forward = origPos - getPosition();
             forward = forward.normalized;
 
-            var PI_f = Mathf.PI;
-            float angle = Mathf.Atan2(forward.y, forward.x) / (PI_f / 180.0f);
+            float angle = Mathf.Atan2(forward.y, forward.x) / (Mathf.PI / 180.0f);
 
             m_angle = this.gameObject.transform.eulerAngles.z;
             m_angle = doAngleCorrection(m_angle);
