@@ -108,7 +108,7 @@ public class SD_Script_CollisionManager : MonoBehaviour
             // player around.
             Physics2D.IgnoreCollision(GetComponent<Collider2D>(), collidedWith.GetComponent<Collider2D>(), true);
 
-            collidedWith.GetComponent<Rigidbody2D>().velocity = new Vector2(0.0f, 0.0f);
+            collidedWith.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
             // The checkpoint is recorded only when a baby first starts following, not when one
             // that is already following is touched again.

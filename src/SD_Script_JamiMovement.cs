@@ -145,7 +145,7 @@ public class SD_Script_JamiMovement : MonoBehaviour
         savedVelocity = rb.velocity;
         savedAngularVelocity = rb.angularVelocity;
 
-        rb.velocity = new Vector2(0.0f, 0.0f);
+        rb.velocity = Vector2.zero;
         // Kinematic stops physics from moving the body while paused; the velocity is stored so it
         // can be pushed back on resume.
         rb.isKinematic = true;

@@ -141,7 +141,7 @@ public class SD_Script_Shark : MonoBehaviour
                         isOnAngleRange = false;
 
                         // Reset the angle back to zero
-                        this.transform.eulerAngles = new Vector3(0, 0, 0);
+                        this.transform.eulerAngles = Vector3.zero;
 
                         // Facing is set back to the right to match the zeroed rotation.
                         m_moveDirection = 1.0f;

@@ -9,13 +9,15 @@ namespace UnityEngine
 
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
+        public static Vector2 zero => new Vector2(0, 0);
+
         public float magnitude => MathF.Sqrt(x * x + y * y);
         public Vector2 normalized { get { Vector2 v = this; v.Normalize(); return v; } }
 
         public void Normalize()
         {
             float length = magnitude;
-            this = length > 1e-5f ? new Vector2(x / length, y / length) : new Vector2(0, 0);
+            this = length > 1e-5f ? new Vector2(x / length, y / length) : zero;
         }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
@@ -35,6 +37,7 @@ namespace UnityEngine
 
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 
+        public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 up => new Vector3(0, 1, 0);
         public static Vector3 left => new Vector3(-1, 0, 0);
 
@@ -44,7 +47,7 @@ namespace UnityEngine
         public void Normalize()
         {
             float length = magnitude;
-            this = length > 1e-5f ? this * (1 / length) : new Vector3(0, 0, 0);
+            this = length > 1e-5f ? this * (1 / length) : zero;
         }
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
