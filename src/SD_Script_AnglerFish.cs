@@ -99,7 +99,7 @@ public class SD_Script_AnglerFish : MonoBehaviour
         m_angle = doAngleCorrection(m_angle);
 
         // HACK: Jeez! What a hack!
-        // Determines the direction that the shark is facing 
+        // Determines the direction that the fish is facing 
         if (gameObject.transform.eulerAngles.y == 0.0f)
         {
             if (gameObject.transform.eulerAngles.z > 180.0f)

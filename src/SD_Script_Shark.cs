@@ -379,8 +379,6 @@ public class SD_Script_Shark : MonoBehaviour
         return delta;
     }
 
-    // Extra utility methods needed
-
     float degreesToRadians(float degrees)
     {
         // Uses 3.14 rather than Mathf.PI, so results differ slightly from exact degrees, e.g. the
